@@ -53,6 +53,7 @@ public static class ServiceExtensions
         // Transient because each HttpClient pipeline built by the factory needs its own handler
         // instance; a DelegatingHandler cannot be shared across pipelines.
         services.AddTransient<ApiIntranetAuthorizationMessageHandler>();
+        services.AddSingleton(authOptions);
 
         // OAuth counts as chosen as soon as any one of the four OAuth settings is non-blank; the
         // checks further down then demand that all four are set, so a half-filled OAuth section
@@ -85,13 +86,15 @@ public static class ServiceExtensions
             ArgumentException.ThrowIfNullOrWhiteSpace(authOptions.ClientSecret, nameof(authOptions.ClientSecret));
             ArgumentException.ThrowIfNullOrWhiteSpace(authOptions.Scopes, nameof(authOptions.Scopes));
 
+            // new Uri throws a UriFormatException if TokenEndpoint is not an absolute URI,
+            // so a bad endpoint is caught during registration rather than on the first
+            // call.
+            var tokenEndpoint = new Uri(authOptions.TokenEndpoint);
+
             services.AddClientCredentialsTokenManagement()
                 .AddClient("Intranet", client =>
                 {
-                    // new Uri throws a UriFormatException if TokenEndpoint is not an absolute URI,
-                    // so a bad endpoint is caught during registration rather than on the first
-                    // call.
-                    client.TokenEndpoint = new Uri(authOptions.TokenEndpoint);
+                    client.TokenEndpoint = tokenEndpoint;
                     client.ClientId = ClientId.Parse(authOptions.ClientId);
                     client.ClientSecret = ClientSecret.Parse(authOptions.ClientSecret);
                     client.Scope = Scope.Parse(authOptions.Scopes);
