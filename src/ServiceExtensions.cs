@@ -58,14 +58,14 @@ public static class ServiceExtensions
         // OAuth counts as chosen as soon as any one of the four OAuth settings is non-blank; the
         // checks further down then demand that all four are set, so a half-filled OAuth section
         // fails at startup even when an ApiKey is present.
-        var authOAuth = !string.IsNullOrWhiteSpace(authOptions.TokenEndpoint)
-                        || !string.IsNullOrWhiteSpace(authOptions.ClientId)
-                        || !string.IsNullOrWhiteSpace(authOptions.ClientSecret)
-                        || !string.IsNullOrWhiteSpace(authOptions.Scopes);
+        var useOAuth = !string.IsNullOrWhiteSpace(authOptions.TokenEndpoint)
+                       || !string.IsNullOrWhiteSpace(authOptions.ClientId)
+                       || !string.IsNullOrWhiteSpace(authOptions.ClientSecret)
+                       || !string.IsNullOrWhiteSpace(authOptions.Scopes);
 
         // Mindestens eins von API-Key oder kompletter OAuth-Konfiguration muss vorhanden sein,
         // sonst würden alle Intranet-Calls ohne Authorization-Header laufen und die API mit 401 quittieren.
-        if (string.IsNullOrWhiteSpace(authOptions.ApiKey) && !authOAuth)
+        if (string.IsNullOrWhiteSpace(authOptions.ApiKey) && !useOAuth)
         {
             // Both credentials being blank is rejected at registration time, so the host fails on
             // startup instead of on the first request.
@@ -77,7 +77,7 @@ public static class ServiceExtensions
         // When both an ApiKey and complete OAuth settings are configured, the token client is
         // registered in addition; which credential ends up in the request is decided by the
         // authorization handler, not here.
-        if (authOAuth)
+        if (useOAuth)
         {
             // Each missing OAuth value throws an ArgumentException whose parameter name is that
             // property, so the error points at the exact setting that is blank.
